@@ -27,6 +27,7 @@ public class ClassicScoreboard : MonoBehaviour
     {
         main_ball = GameObject.FindWithTag("MainBall").GetComponent<ClassicBall>();
         remaining_time_s = PlayerData.timeLimitSecs;
+        game_minuets = (int)(remaining_time_s / 60);
         timeRightMins.text = game_minuets.ToString();
         timeRightSecs.text = "00";
     }

@@ -181,6 +181,7 @@ public class RodHandleInteractable : XRBaseInteractable
     {
         m_GrabbedRotation = interactor.transform.rotation;
         m_GrabbingInteractor = interactor;
+        sl_m_GrabbedOffset = interactor.transform.position - transform.position;
         
         var syncSt = new GameObject("TEMP_DialSyncTransform");
         
