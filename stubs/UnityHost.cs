@@ -81,9 +81,10 @@ namespace UnityEngine
             Each("Update");
             foreach (Routine routine in routines.ToList())
             {
-                if (routine.frame == Time.frameCount || !routine.owner.gameObject.activeInHierarchy)
+                if (routine.frame == Time.frameCount)
                     continue;
-                if (!routine.steps.MoveNext())
+                // A destroyed or deactivated owner ends its coroutines, as in Unity.
+                if (!routine.owner || !routine.owner.gameObject.activeInHierarchy || !routine.steps.MoveNext())
                     routines.Remove(routine);
             }
             foreach (MonoBehaviour behaviour in Running<MonoBehaviour>())

@@ -23,6 +23,13 @@ static class Game
 
     public static float Target(string tag) => Get<float>(Rod(tag), "targetZtrans");
 
+    // The signed turn about world z, in degrees.
+    public static float Turn(Transform turned)
+    {
+        turned.rotation.ToAngleAxis(out float angle, out Vector3 axis);
+        return angle * axis.z;
+    }
+
     public static void Seconds(float seconds) => UnityHost.Frames((int)Math.Round(seconds / 0.02f));
 
     public static void Place(Vector3 position, Vector3 velocity)

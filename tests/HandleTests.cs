@@ -5,12 +5,6 @@ using static Game;
 
 public class HandleTests
 {
-    static float Turn(Transform turned)
-    {
-        turned.rotation.ToAngleAxis(out float angle, out Vector3 axis);
-        return angle * axis.z;
-    }
-
     [Fact]
     public void GrabbedHandleDrivesItsBlueRodAndAReleasedOneFollowsTheRod()
     {

@@ -5,12 +5,6 @@ using static Game;
 
 public class RodTests
 {
-    static float Turn(Transform rod)
-    {
-        rod.rotation.ToAngleAxis(out float angle, out Vector3 axis);
-        return angle * axis.z;
-    }
-
     [Fact]
     public void StickSlidesAndTurnsTheRodWithinItsLimits()
     {
