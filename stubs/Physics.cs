@@ -1,7 +1,6 @@
 // Stand-in for Unity: UnityEngine's physics parts (Rigidbody, Collider, Collision, ForceMode). Bodies
 // move by their velocity and gravity in each fixed step; nothing computes collisions, the host sends
 // the contacts (UnityHost.Contact and GameObject.SendMessage).
-using UnityEngine;
 
 namespace UnityEngine
 {
