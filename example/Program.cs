@@ -38,7 +38,7 @@ public static class Program
         Match.RunUntil(() =>
         {
             string clock = Clock(scoreboard);
-            if (clock != shown && clock.EndsWith("0") && int.Parse(clock.Split(':')[1]) % 30 == 0)
+            if (clock != shown && int.Parse(clock.Split(':')[1]) % 30 == 0)
                 Console.WriteLine("Clock " + clock);
             shown = clock;
             return manager.gameoverScreen.activeSelf;

@@ -166,8 +166,7 @@ namespace UnityEngine
         static void Each(string name)
         {
             foreach (MonoBehaviour behaviour in Running<MonoBehaviour>())
-                if (!behaviour.destroyed)
-                    Call(behaviour, name);
+                Call(behaviour, name);
         }
 
         static void StartPending()
