@@ -95,7 +95,7 @@ public class NeapolisAI : ThebesAI
         ballRb = GameObject.FindWithTag("MainBall").GetComponent<Rigidbody>();
     }
     /// <summary>
-    /// Hook called with the raw world ball x velocity before mirroring; does nothing here.
+    /// Hook called with the ball's x velocity in the team's own frame; does nothing here.
     /// </summary>
     public virtual void UpdateStrikezone(float ballVelX){}
 
@@ -112,8 +112,6 @@ public class NeapolisAI : ThebesAI
             float bxVel = ballRb.velocity.x;
             float bzVel = ballRb.velocity.z;
 
-            UpdateStrikezone(bxVel);
-
             if(isRedTeam)
             {
                 bx = -bx;
@@ -121,6 +119,8 @@ public class NeapolisAI : ThebesAI
                 bxVel = -bxVel;
                 bzVel = -bzVel;
             }
+            UpdateStrikezone(bxVel);
+
             // Tested on the unmirrored velocity; mirroring only flips the sign, so the result is
             // the same. Skipping zero avoids dividing by it below.
             if(!Mathf.Approximately(ballRb.velocity.x, 0))

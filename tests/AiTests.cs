@@ -144,12 +144,16 @@ public class AiTests
     [Fact]
     public void KladnoWidensItsStrikeZoneWithTheBallsSpeed()
     {
-        FreshTable();
-        Place(new Vector3(0.9f, 1f, 0f), new Vector3(-5.25f, 0f, 0f));
-        KladnoAI kladno = new KladnoAI(false);
-        kladno.ProcessInput(0.02f);
-        Assert.Equal((1f, 2.75f), (Get<float>(kladno, "strikeZoneMin"), Get<float>(kladno, "strikeZoneMax")));
-        kladno.ProcessInput(1f);
-        Between(0.9f, 1f, Stick("BlueMidfieldRod"));
+        // The same ball in each team's own frame: red's is blue's mirrored.
+        foreach ((bool red, float side, string rod) in new[] { (false, 1f, "BlueMidfieldRod"), (true, -1f, "RedMidfieldRod") })
+        {
+            FreshTable();
+            Place(new Vector3(0.9f * side, 1f, 0f), new Vector3(-5.25f * side, 0f, 0f));
+            KladnoAI kladno = new KladnoAI(red);
+            kladno.ProcessInput(0.02f);
+            Assert.Equal((1f, 2.75f), (Get<float>(kladno, "strikeZoneMin"), Get<float>(kladno, "strikeZoneMax")));
+            kladno.ProcessInput(1f);
+            Between(0.9f, 1f, side * Stick(rod));
+        }
     }
 }
