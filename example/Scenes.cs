@@ -102,10 +102,9 @@ public static class Scenes
 
     static void BuildTable()
     {
-        // The multiballs come first, so their Start runs before the main ball hides them.
+        ClassicBall ball = Ball("MainBall", "MainBall");
         ClassicBall multiBall1 = Ball("MultiBall1", "Untagged");
         ClassicBall multiBall2 = Ball("MultiBall2", "Untagged");
-        ClassicBall ball = Ball("MainBall", "MainBall");
         ball.enableMultiBall = true;
         ball.multiBall1 = multiBall1.gameObject;
         ball.multiBall2 = multiBall2.gameObject;

@@ -75,8 +75,9 @@ public class ClassicBall : MonoBehaviour
     private ParticleSystem.EmitParams psEmitParams;
     private AudioSource ballAudioSource;
 
-    // Start is called before the first frame update
-    void Start()
+    // Awake runs before any Start, and for a hidden child ball when it is first shown, so a
+    // child launched before its first frame already has its Rigidbody.
+    void Awake()
     {
         //Set State variables.
         rb = this.gameObject.GetComponent<Rigidbody>();
@@ -147,7 +148,7 @@ public class ClassicBall : MonoBehaviour
                     LaunchBall();
                 }
                 break;
-            // A scored plain ball waits 2 seconds here, then ResetBall adds 1 more second before
+            // A ball in the goal waits 2 seconds here, then ResetBall adds 1 more second before
             // the serve.
             case (ballState.inGoal):
                 stateTimer -= Time.deltaTime;
@@ -377,7 +378,7 @@ public class ClassicBall : MonoBehaviour
         psEmitParams.position = this.gameObject.transform.position;
         goalParticles.Emit(psEmitParams, 5);
 
-        // Only a ball with no multiball role pauses in the goal. Otherwise play continues.
+        // A ball with no multiball role, or a main ball with no live child, pauses in the goal.
         if (!enableMultiBall)
         {
             currentState = ballState.inGoal;
@@ -402,6 +403,9 @@ public class ClassicBall : MonoBehaviour
                 } else if (multiBall2 && multiBall2.activeSelf) {
                     SwapWithThisBall(multiBall2);
                     mb2cb.ResetBall();
+                } else {
+                    currentState = ballState.inGoal;
+                    stateTimer = 2f;
                 }
             }
 

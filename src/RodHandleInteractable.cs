@@ -169,7 +169,14 @@ public class RodHandleInteractable : XRBaseInteractable
             {
                 var targetRotationSync = Quaternion.AngleAxis(combinedRot, rAxis);
 
-                RotatingRigidbody.MoveRotation(targetRotationSync);
+                if (RotatingRigidbody != null)
+                {
+                    RotatingRigidbody.MoveRotation(targetRotationSync);
+                }
+                else
+                {
+                    transform.rotation = targetRotationSync;
+                }
             }
         }
     }

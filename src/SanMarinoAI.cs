@@ -63,9 +63,8 @@ public class SanMarinoAI : MonacoAI
             }
             if(isRedTeam)
             {
-                // This negates y too, so for red the y held in leftSickAI flips sign on each
-                // decision.
-                leftSickAI = -leftSickAI;
+                // Only x is mirrored; y keeps the value drawn in UpdateLeftY.
+                leftSickAI.x = -leftSickAI.x;
             }
 
             rod1mover.SetSticks(leftSickAI.x, leftSickAI.y);
@@ -96,7 +95,7 @@ public class SanMarinoAI : MonacoAI
             }
             if(isRedTeam)
             {
-                rightSickAI = -rightSickAI;
+                rightSickAI.x = -rightSickAI.x;
             }
 
             rod2mover.SetSticks(rightSickAI.x, rightSickAI.y);

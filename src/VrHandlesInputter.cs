@@ -19,7 +19,7 @@ public class VrHandlesInputter : ControlInputter
     private float maxHandleRoatation = 25f;
 
     public VrHandlesInputter (bool isRed) : base (isRed, false) {
-        // Handles are looked up only for the blue team, and ProcessInput reads them every call.
+        // Handles are looked up only for the blue team.
         if (!isRed) {
             // Slide is measured from this parent's z, sampled once here, so moving the handle
             // group afterwards offsets every rod.
@@ -38,6 +38,8 @@ public class VrHandlesInputter : ControlInputter
     }
 
     public override void ProcessInput (float deltaTime) {
+        // Only blue has handles, so a red team played with them keeps its rods still.
+        if (isRedTeam) return;
 
         // Spin input is the quaternion's z component times 180, clamped to plus or minus 25, then
         // scaled to the range -1 to 1. For example, z 0.1 gives 18, then 18 / 25 = 0.72, while z

@@ -47,7 +47,14 @@ namespace UnityEngine
         // Unity's old property, kept for the files written against it.
         public bool active { get { return activeSelfValue; } set { SetActive(value); } }
 
-        public void SetActive(bool value) { activeSelfValue = value; }
+        // Showing an object for the first time wakes its behaviours at once.
+        public void SetActive(bool value)
+        {
+            bool shown = value && !activeSelfValue;
+            activeSelfValue = value;
+            if (shown)
+                UnityHost.Wake(new[] { this });
+        }
 
         public bool CompareTag(string tagName) => tag == tagName;
 
@@ -118,6 +125,7 @@ namespace UnityEngine
 
     public class MonoBehaviour : Behaviour
     {
+        internal bool awake;
         internal bool started;
 
         // Runs the routine to its first yield at once; the frame loop resumes it once a frame.

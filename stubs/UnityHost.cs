@@ -169,16 +169,34 @@ namespace UnityEngine
                 Call(behaviour, name);
         }
 
+        // Awake once for each behaviour of the given objects that are active, as Unity does when a
+        // scene loads or an inactive object is first shown.
+        internal static void Wake(IEnumerable<GameObject> gameObjects)
+        {
+            foreach (MonoBehaviour behaviour in gameObjects.SelectMany(o => o.components.OfType<MonoBehaviour>()).ToList())
+            {
+                if (behaviour.awake || !behaviour.gameObject.activeInHierarchy)
+                    continue;
+                behaviour.awake = true;
+                Call(behaviour, "Awake");
+            }
+        }
+
+        // Every Awake comes before any Start; a behaviour whose object is hidden first waits.
         static void StartPending()
         {
             List<MonoBehaviour> waiting;
+            Wake(Live().ToList());
             while ((waiting = Live().SelectMany(o => o.components.OfType<MonoBehaviour>()).Where(b => b.enabled && !b.started).ToList()).Count > 0)
             {
                 foreach (MonoBehaviour behaviour in waiting)
                 {
+                    if (!behaviour.gameObject.activeInHierarchy)
+                        continue;
                     behaviour.started = true;
                     Call(behaviour, "Start");
                 }
+                Wake(Live().ToList());
             }
         }
 

@@ -10,6 +10,16 @@ public class AiTests
         public ExactNeapolis(bool isRed) : base(isRed) { zTrackMaxError = 0f; }
     }
 
+    // San Marino whose y decisions wait, holding 0.5 on both sticks.
+    class HeldYSanMarino : SanMarinoAI
+    {
+        public HeldYSanMarino(bool isRed) : base(isRed)
+        {
+            leftSickAI.y = rightSickAI.y = 0.5f;
+            nextDecisionLeftYTimer = nextDecisionRightYTimer = 100f;
+        }
+    }
+
     static readonly string[] Positions = { "Goalie", "Defence", "Midfield", "Forwards" };
 
     // A table whose rods hold no decision yet.
@@ -83,9 +93,13 @@ public class AiTests
         Between(0.7f, 1f, Scale("RedMidfieldRod"));
         Rod("RedMidfieldRod").SetSticks(0f, 0f);
         Place(new Vector3(-0.8f, 1f, 0f), Vector3.zero);
-        new SanMarinoAI(true).ProcessInput(0.02f);
+        HeldYSanMarino sanMarino = new HeldYSanMarino(true);
+        sanMarino.ProcessInput(0.02f);
         Between(-1f, -0.7f, Stick("RedMidfieldRod"));
         Assert.Equal(0f, Stick("BlueMidfieldRod"));
+        // Red mirrors x alone: the held y reaches both stick pairs unchanged, decision after decision.
+        for (int decision = 0; decision < 2; decision++, sanMarino.ProcessInput(1f))
+            Assert.Equal((0.5f, 0.5f), (Get<float>(Rod("RedMidfieldRod"), "stickY"), Get<float>(Rod("RedDefenceRod"), "stickY")));
         foreach ((float x, bool strike) in new[] { (-0.31f, false), (-0.29f, true), (0.49f, true), (0.51f, false) })
         {
             Place(new Vector3(x, 1f, 0f), Vector3.zero);

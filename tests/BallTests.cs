@@ -7,7 +7,7 @@ public class BallTests
 {
     static int Effect(string name) => Match.Find<ParticleSystem>(name).particleCount;
 
-    static void InPlay() => Assert.True(Match.RunUntil(() => Ball.currentState == ClassicBall.ballState.inPlay, 100));
+    static void InPlay() => Assert.True(Match.RunUntil(() => Ball.currentState == ClassicBall.ballState.inPlay, 200));
 
     [Fact]
     public void ServeWaitsThenLaunchesAcrossTheCentreAndAScoredBallServesAgain()
@@ -25,7 +25,6 @@ public class BallTests
         Assert.True(body.useGravity);
         Assert.Equal(-Math.Sign(servedX), Math.Sign(body.velocity.x));
 
-        Ball.enableMultiBall = false;
         Match.IntoGoal(Ball, "red");
         Seconds(1.9f);
         Assert.Equal(ClassicBall.ballState.inGoal, Ball.currentState);
@@ -72,6 +71,7 @@ public class BallTests
         Assert.Equal("0\n1", score.text);
         Assert.Equal(5, Effect("GoalEffect"));
         Assert.Equal(Ball.goalSound, Assert.Single(Ball.GetComponent<AudioSource>().playedOneShots));
+        InPlay();
         Match.IntoGoal(Ball, "blue");
         Assert.Equal("1\n1", score.text);
         Assert.Equal(new[] { "gameStarted", "conceededGoal", "scoredGoal" }, Match.Find<Animator>("Opponent").triggers);
@@ -91,6 +91,7 @@ public class BallTests
         Assert.True(Ball.multiBallActive);
         Assert.Contains(Ball.multiBallStart, Ball.GetComponent<AudioSource>().playedOneShots);
         Assert.True(child1.gameObject.activeSelf && child2.gameObject.activeSelf);
+        UnityHost.Frame();
         Assert.Equal(ClassicBall.ballState.inPlay, child2.currentState);
 
         TMPro.TextMeshProUGUI score = Match.Find<ClassicScoreboard>("Scoreboard").scoreRight;

@@ -51,10 +51,11 @@ static class Game
 
     public static string Output(Action action)
     {
-        TextWriter console = Console.Out;
+        (TextWriter console, TextWriter errors) = (Console.Out, Console.Error);
         StringWriter captured = new StringWriter();
         Console.SetOut(captured);
-        try { action(); } finally { Console.SetOut(console); }
+        Console.SetError(captured);
+        try { action(); } finally { Console.SetOut(console); Console.SetError(errors); }
         return captured.ToString();
     }
 

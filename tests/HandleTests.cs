@@ -27,8 +27,13 @@ public class HandleTests
 
         manager.SelectExit(hand.GetComponent<XRBaseInteractor>(), handle);
         rod.SetRodTargetRot(-0.5f);
+        // The goalie handle turns as a handle with no Rigidbody does.
+        RodHandleInteractable goalie = Match.Find<RodHandleInteractable>("VrHandleBlueGoalie");
+        goalie.RotatingRigidbody = null;
+        Rod("BlueGoalieRod").SetRodTargetRot(-0.5f);
         Seconds(0.5f);
         Near(-12.5f, Turn(handle.transform), 0.1f);
+        Near(-12.5f, Turn(goalie.transform), 0.1f);
         Near(0.3f, rod.transform.position.z);
     }
 

@@ -36,5 +36,7 @@ public class TableTests
         }
         Table("Player", "Milan");
         Assert.IsType<MilanAI>(Get<ControlInputter>(Manager, "redController"));
+        Table("Cairo", "Player");
+        Assert.DoesNotContain("Exception", Output(() => Seconds(0.1f)));
     }
 }
