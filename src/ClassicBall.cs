@@ -29,7 +29,7 @@ public class ClassicBall : MonoBehaviour
 
     //in-game play state
     public float maxNoTouchTime;
-    protected float noTouhcTime = 0f;
+    protected float noTouchTime = 0f;
     private float nextNoTouchThreshold;
     
     public Vector3 launchPosition = Vector3.zero;
@@ -159,11 +159,11 @@ public class ClassicBall : MonoBehaviour
                 break;
             case (ballState.inPlay):
                 timeInPlay += Time.deltaTime;
-                noTouhcTime += Time.deltaTime;
+                noTouchTime += Time.deltaTime;
 
                 // Countdown effects, each fired once as the threshold drops. With maxNoTouchTime
                 // 6, BTO3 fires after 3 s without a touch, BTO2 after 4 s and BTO1 after 5 s.
-                if (noTouhcTime > maxNoTouchTime - nextNoTouchThreshold) {
+                if (noTouchTime > maxNoTouchTime - nextNoTouchThreshold) {
                     if(nextNoTouchThreshold == 3f) {
                         psEmitParams.position = this.gameObject.transform.position;
                         btoParticles3.Emit(psEmitParams, 1);
@@ -180,7 +180,7 @@ public class ClassicBall : MonoBehaviour
                 }
                 
                 // A ball left untouched too long is served again and no one scores.
-                if (noTouhcTime > maxNoTouchTime) {
+                if (noTouchTime > maxNoTouchTime) {
                     ResetBall();
                 }
 
@@ -225,14 +225,14 @@ public class ClassicBall : MonoBehaviour
         {
             redTouchCount++;
             redTouchedLast = true;
-            noTouhcTime = 0f;
+            noTouchTime = 0f;
             BallHitPlayer(collision.relativeVelocity.magnitude);
         }
         if (collision.collider.CompareTag("BluePlayer"))
         {
             blueTouchCount++;
             redTouchedLast = false;
-            noTouhcTime = 0f;
+            noTouchTime = 0f;
             BallHitPlayer(collision.relativeVelocity.magnitude);
         }
 
@@ -347,7 +347,7 @@ public class ClassicBall : MonoBehaviour
         blueTouchCount = 0;
         redTouchStreak = 0;
         blueTouchStreak = 0;
-        noTouhcTime = 0f;
+        noTouchTime = 0f;
         multiBallEnergy = 0f;
     }
 
