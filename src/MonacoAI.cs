@@ -22,13 +22,13 @@ public class MonacoAI : ControlInputter
     /// Left stick drives rods 1 and 3, right stick drives rods 2 and 4; both axes of a stick are
     /// re-sent whenever either one changes.
     /// </summary>
-    protected Vector2 leftSickAI;
-    protected Vector2 rightSickAI;
+    protected Vector2 leftStickAI;
+    protected Vector2 rightStickAI;
 
     public MonacoAI(bool isRed) : base(isRed, true)
     {
-        leftSickAI = Vector2.zero;
-        rightSickAI = Vector2.zero;
+        leftStickAI = Vector2.zero;
+        rightStickAI = Vector2.zero;
     }
 
     public override void ProcessInput(float deltaTime)
@@ -46,10 +46,10 @@ public class MonacoAI : ControlInputter
         if(nextDecisionLeftXTimer < 0)
         {
             // Only x changes here; y keeps its last decision so the rods get the full pair.
-            leftSickAI.x = Random.Range(-1f, 1f);
+            leftStickAI.x = Random.Range(-1f, 1f);
             nextDecisionLeftXTimer = Random.Range(nextDecisionMin, nextDecisionMax);
-    		rod1mover.SetSticks(leftSickAI.x, leftSickAI.y);
-            rod3mover.SetSticks(leftSickAI.x, leftSickAI.y);
+    		rod1mover.SetSticks(leftStickAI.x, leftStickAI.y);
+            rod3mover.SetSticks(leftStickAI.x, leftStickAI.y);
         }
     }
 
@@ -58,10 +58,10 @@ public class MonacoAI : ControlInputter
         nextDecisionLeftYTimer -= deltaTime;
         if(nextDecisionLeftYTimer < 0)
         {
-            leftSickAI.y = Random.Range(-1f, 1f);
+            leftStickAI.y = Random.Range(-1f, 1f);
             nextDecisionLeftYTimer = Random.Range(nextDecisionMin, nextDecisionMax);
-            rod1mover.SetSticks(leftSickAI.x, leftSickAI.y);
-            rod3mover.SetSticks(leftSickAI.x, leftSickAI.y);
+            rod1mover.SetSticks(leftStickAI.x, leftStickAI.y);
+            rod3mover.SetSticks(leftStickAI.x, leftStickAI.y);
         }
     }
 
@@ -71,10 +71,10 @@ public class MonacoAI : ControlInputter
         nextDecisionRightXTimer -= deltaTime;
         if(nextDecisionRightXTimer < 0)
         {
-            rightSickAI.x = Random.Range(-1f, 1f);
+            rightStickAI.x = Random.Range(-1f, 1f);
             nextDecisionRightXTimer = Random.Range(nextDecisionMin, nextDecisionMax);
-    		rod2mover.SetSticks(rightSickAI.x, rightSickAI.y);
-            rod4mover.SetSticks(rightSickAI.x, rightSickAI.y);
+    		rod2mover.SetSticks(rightStickAI.x, rightStickAI.y);
+            rod4mover.SetSticks(rightStickAI.x, rightStickAI.y);
         }
     }
 
@@ -83,10 +83,10 @@ public class MonacoAI : ControlInputter
         nextDecisionRightYTimer -= deltaTime;
         if(nextDecisionRightYTimer < 0)
         {
-            rightSickAI.y = Random.Range(-1f, 1f);
+            rightStickAI.y = Random.Range(-1f, 1f);
             nextDecisionRightYTimer = Random.Range(nextDecisionMin, nextDecisionMax);
-            rod2mover.SetSticks(rightSickAI.x, rightSickAI.y);
-            rod4mover.SetSticks(rightSickAI.x, rightSickAI.y);
+            rod2mover.SetSticks(rightStickAI.x, rightStickAI.y);
+            rod4mover.SetSticks(rightStickAI.x, rightStickAI.y);
         }
     }
 }

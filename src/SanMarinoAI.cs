@@ -51,24 +51,24 @@ public class SanMarinoAI : MonacoAI
             if(ballPos > rod3x + strikeZoneMin && ballPos < rod3x + strikeZoneMax ||
                ballPos > rod1x + strikeZoneMin && ballPos < rod1x + strikeZoneMax)
             {
-                leftSickAI.x = UnityEngine.Random.Range(0.7f, 1f);
+                leftStickAI.x = UnityEngine.Random.Range(0.7f, 1f);
                 // Strikes re-decide sooner: the maximum is halved, e.g. 1 * 0.5 = 0.5 seconds.
                 nextDecisionLeftXTimer = UnityEngine.Random.Range(nextDecisionMin, nextDecisionMax * decisionShortener);
             }
             else
             {
                 // Idle pushes mostly backward, from -0.7 up to 0.3.
-                leftSickAI.x = UnityEngine.Random.Range(-0.7f, 0.3f);
+                leftStickAI.x = UnityEngine.Random.Range(-0.7f, 0.3f);
                 nextDecisionLeftXTimer = UnityEngine.Random.Range(nextDecisionMin, nextDecisionMax * decisionExtender);
             }
             if(isRedTeam)
             {
                 // Only x is mirrored; y keeps the value drawn in UpdateLeftY.
-                leftSickAI.x = -leftSickAI.x;
+                leftStickAI.x = -leftStickAI.x;
             }
 
-            rod1mover.SetSticks(leftSickAI.x, leftSickAI.y);
-            rod3mover.SetSticks(leftSickAI.x, leftSickAI.y);
+            rod1mover.SetSticks(leftStickAI.x, leftStickAI.y);
+            rod3mover.SetSticks(leftStickAI.x, leftStickAI.y);
         }
     }
 
@@ -85,21 +85,21 @@ public class SanMarinoAI : MonacoAI
             if(ballPos > rod2x + strikeZoneMin && ballPos < rod2x + strikeZoneMax ||
                ballPos > rod4x + strikeZoneMin && ballPos < rod4x + strikeZoneMax)
             {
-                rightSickAI.x = UnityEngine.Random.Range(0.7f, 1f);
+                rightStickAI.x = UnityEngine.Random.Range(0.7f, 1f);
                 nextDecisionRightXTimer = UnityEngine.Random.Range(nextDecisionMin, nextDecisionMax * decisionShortener);
             }
             else
             {
-                rightSickAI.x = UnityEngine.Random.Range(-0.7f, 0.3f);
+                rightStickAI.x = UnityEngine.Random.Range(-0.7f, 0.3f);
                 nextDecisionRightXTimer = UnityEngine.Random.Range(nextDecisionMin, nextDecisionMax * decisionExtender);
             }
             if(isRedTeam)
             {
-                rightSickAI.x = -rightSickAI.x;
+                rightStickAI.x = -rightStickAI.x;
             }
 
-            rod2mover.SetSticks(rightSickAI.x, rightSickAI.y);
-            rod4mover.SetSticks(rightSickAI.x, rightSickAI.y);
+            rod2mover.SetSticks(rightStickAI.x, rightStickAI.y);
+            rod4mover.SetSticks(rightStickAI.x, rightStickAI.y);
         }
     }
 }

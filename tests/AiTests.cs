@@ -15,7 +15,7 @@ public class AiTests
     {
         public HeldYSanMarino(bool isRed) : base(isRed)
         {
-            leftSickAI.y = rightSickAI.y = 0.5f;
+            leftStickAI.y = rightStickAI.y = 0.5f;
             nextDecisionLeftYTimer = nextDecisionRightYTimer = 100f;
         }
     }
