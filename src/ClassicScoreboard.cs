@@ -9,7 +9,7 @@ public class ClassicScoreboard : MonoBehaviour
     protected int redScore;
     protected int blueScore;
 
-    protected int game_minuets;
+    protected int game_minutes;
     protected float remaining_time_s;
 
     private ClassicBall main_ball;
@@ -27,8 +27,8 @@ public class ClassicScoreboard : MonoBehaviour
     {
         main_ball = GameObject.FindWithTag("MainBall").GetComponent<ClassicBall>();
         remaining_time_s = PlayerData.timeLimitSecs;
-        game_minuets = (int)(remaining_time_s / 60);
-        timeRightMins.text = game_minuets.ToString();
+        game_minutes = (int)(remaining_time_s / 60);
+        timeRightMins.text = game_minutes.ToString();
         timeRightSecs.text = "00";
     }
 
