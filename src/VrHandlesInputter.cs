@@ -16,7 +16,7 @@ public class VrHandlesInputter : ControlInputter
     protected RodHandleInteractable rhi4;
 
     private float handleOriginZ;
-    private float maxHandleRoatation = 25f;
+    private float maxHandleRotation = 25f;
 
     public VrHandlesInputter (bool isRed) : base (isRed, false) {
         // Handles are looked up only for the blue team.
@@ -47,9 +47,9 @@ public class VrHandlesInputter : ControlInputter
         if (rhi3.isSelected) {
 
             float rot3 = handle3_tf.rotation.z * 180f;
-            if (rot3 > maxHandleRoatation) rot3 = maxHandleRoatation;
-            if (rot3 < -maxHandleRoatation) rot3 = -maxHandleRoatation;
-            rot3 /= maxHandleRoatation;
+            if (rot3 > maxHandleRotation) rot3 = maxHandleRotation;
+            if (rot3 < -maxHandleRotation) rot3 = -maxHandleRotation;
+            rot3 /= maxHandleRotation;
             // Raw world-space offset along z, passed on unclamped and unscaled.
             float trans3 = handle3_tf.position.z - handleOriginZ;
             rod3mover.SetRodTargetTrans (trans3);
@@ -59,9 +59,9 @@ public class VrHandlesInputter : ControlInputter
         if (rhi1.isSelected) {
 
             float rot1 = handle1_tf.rotation.z * 180f;
-            if (rot1 > maxHandleRoatation) rot1 = maxHandleRoatation;
-            if (rot1 < -maxHandleRoatation) rot1 = -maxHandleRoatation;
-            rot1 /= maxHandleRoatation;
+            if (rot1 > maxHandleRotation) rot1 = maxHandleRotation;
+            if (rot1 < -maxHandleRotation) rot1 = -maxHandleRotation;
+            rot1 /= maxHandleRotation;
             float trans1 = handle1_tf.position.z - handleOriginZ;
             rod1mover.SetRodTargetTrans (trans1);
             rod1mover.SetRodTargetRot (rot1);
@@ -70,9 +70,9 @@ public class VrHandlesInputter : ControlInputter
         if (rhi2.isSelected) {
 
             float rot2 = handle2_tf.rotation.z * 180f;
-            if (rot2 > maxHandleRoatation) rot2 = maxHandleRoatation;
-            if (rot2 < -maxHandleRoatation) rot2 = -maxHandleRoatation;
-            rot2 /= maxHandleRoatation;
+            if (rot2 > maxHandleRotation) rot2 = maxHandleRotation;
+            if (rot2 < -maxHandleRotation) rot2 = -maxHandleRotation;
+            rot2 /= maxHandleRotation;
             float trans2 = handle2_tf.position.z - handleOriginZ;
             rod2mover.SetRodTargetTrans (trans2);
             rod2mover.SetRodTargetRot (rot2);
@@ -81,9 +81,9 @@ public class VrHandlesInputter : ControlInputter
         if (rhi4.isSelected) {
 
             float rot4 = handle4_tf.rotation.z * 180f;
-            if (rot4 > maxHandleRoatation) rot4 = maxHandleRoatation;
-            if (rot4 < -maxHandleRoatation) rot4 = -maxHandleRoatation;
-            rot4 /= maxHandleRoatation;
+            if (rot4 > maxHandleRotation) rot4 = maxHandleRotation;
+            if (rot4 < -maxHandleRotation) rot4 = -maxHandleRotation;
+            rot4 /= maxHandleRotation;
             float trans4 = handle4_tf.position.z - handleOriginZ;
             rod4mover.SetRodTargetTrans (trans4);
             rod4mover.SetRodTargetRot (rot4);
