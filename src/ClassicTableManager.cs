@@ -99,7 +99,7 @@ public class ClassicTableManager : MonoBehaviour
 
     public void BlueScored(int count) {
         scoreboard.BlueScored(count);
-        oponentManager.ConceededGoal();
+        oponentManager.ConcededGoal();
     }
 
     public void GameOver() {

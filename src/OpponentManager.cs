@@ -145,7 +145,7 @@ public class OpponentManager : MonoBehaviour
         OpponentAnimator.SetTrigger("scoredGoal");
     }
 
-    public void ConceededGoal()
+    public void ConcededGoal()
     {
         OpponentAnimator.SetTrigger("conceededGoal");
     }
