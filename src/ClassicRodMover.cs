@@ -116,7 +116,7 @@ public class ClassicRodMover : MonoBehaviour
         lastRot = rotTarget;
 
         // The rod spins about its z axis.
-        Quaternion targetRotation = Quaternion.AngleAxis(rotTarget * maxRotate, new Vector3(0, 0, 1));
+        Quaternion targetRotation = Quaternion.AngleAxis(rotTarget * maxRotate, Vector3.forward);
         rb.MoveRotation(targetRotation);
     }
 }

@@ -89,7 +89,7 @@ public class Proto_RodMover : MonoBehaviour
 
         lastRot = stickX;
         // The angle is absolute about world z, so the starting rotation is discarded.
-        Quaternion q = Quaternion.AngleAxis(stickX * maxRotate, new Vector3(0, 0, 1));
+        Quaternion q = Quaternion.AngleAxis(stickX * maxRotate, Vector3.forward);
 
         rb.MoveRotation(q);
 
